@@ -10,6 +10,7 @@ using Path = System.IO.Path;
 using Plugin.Permissions;
 using System.Threading.Tasks;
 using Plugin.Permissions.Abstractions;
+using PermissionStatus = Plugin.Permissions.Abstractions.PermissionStatus;
 
 namespace Jalmevia
 {

@@ -39,6 +39,8 @@ namespace Jalmevia.Views
         /// </summary>
         public DateTime MinDate => System.DateTime.Today;
 
+        public bool IsLoggedIn => App.CurToken != null;
+
         private void OnOkCommand(object obj)
         {
             this.OkCommandClicked = true;

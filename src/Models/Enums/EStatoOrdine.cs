@@ -1,0 +1,9 @@
+namespace Jalmevia.Models.Enums
+{
+    public enum EStatoOrdine
+    {
+        Aperto,
+        Inviato,
+        Annullato
+    }
+}

@@ -1,0 +1,9 @@
+using System.Net.Http;
+
+namespace Jalmevia.Services
+{
+    public interface IHttpClientService
+    {
+        HttpClient Client { get; }
+    }
+}
