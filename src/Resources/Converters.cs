@@ -74,6 +74,7 @@ namespace Jalmevia.Resources
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => (EStatoOrdine)value != EStatoOrdine.Annullato;
 
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
+        // MenuItem.IsEnabled si lega nei due versi: lo stato non cambia.
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => Binding.DoNothing;
     }
 }
