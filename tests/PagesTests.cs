@@ -54,9 +54,5 @@ namespace Jalmevia.Tests
             Assert.Contains(notFound, x => x.Contains("'LangIsIT' property not found on 'Jalmevia.Models.ProdottoGruppiMetadati'"));
             Assert.Empty(notFound.Where(x => !x.Contains("'LangIsIT' property not found on 'Jalmevia.Models.ProdottoGruppiMetadati'")));
         }
-
-        static IEnumerable<Element> Descendants(Element element) =>
-            new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Descendants))
-                .Concat(element is MasterDetailPage home ? Descendants(home.Master).Concat(Descendants(home.Detail)) : Enumerable.Empty<Element>());
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the device's screen and its user: it shows the page on top (sending Appearing and
-// Disappearing as the platform renderers do, and printing its type and title), shows alerts and
+// Stand-in for the device's screen and its user: it shows the page on top (enabling it and sending
+// Appearing and Disappearing as the platform renderers do, and printing its type and title), shows alerts and
 // action sheets until they are answered, and taps what the user names.
 using System;
 using System.Collections.Generic;
@@ -54,7 +54,10 @@ namespace Jalmevia.Host
                 Shown?.SendDisappearing();
                 Shown = page;
                 Console.WriteLine($"[page] {page?.GetType().Name}: {page?.Title}");
-                page?.SendAppearing();
+                if (page == null) continue;
+                // A page shown has its renderer: alerts it asked for before now come up.
+                page.IsPlatformEnabled = true;
+                page.SendAppearing();
             }
         }
 
