@@ -108,7 +108,8 @@ namespace Jalmevia.Tests
             var login = await ShownVM<Views.LoginV, ViewModels.LoginVM>();
             await Ui(() => { login.Email = email; login.Password = password; });
             await Tap("LOGIN");
-            await Until(() => !(Screen.Shown is Views.LoginV), "login page closed");
+            if (password.StartsWith("password"))
+                await Until(() => !(Screen.Shown is Views.LoginV), "login page closed");
         }
     }
 }

@@ -56,5 +56,19 @@ namespace Jalmevia.Services
             // Local update runs only after the post has completed without throwing.
             return await base.UpdateItemAsync(item);
         }
+
+        /// <summary>
+        /// Posted as an update with Eliminato, then deleted here.
+        /// </summary>
+        public override async Task DeleteItemAsync(int id)
+        {
+            AssertOnline();
+
+            var item = await GetItemAsync(id);
+            item.Eliminato = 1;
+            await PostForInsertOrUpdate<ResponseClienti>($"{App.BackendUrl}webservicei.php?tabella=clienti", item.ToDictionary(App.CurToken.token, true));
+
+            await base.DeleteItemAsync(id);
+        }
     }
 }
