@@ -72,6 +72,12 @@ namespace Jalmevia.Tests
 
         protected async Task Until(Func<bool> condition, string what) => await Until(() => condition() ? "" : null, what);
 
+        protected async Task Until(Func<Task<bool>> condition, string what)
+        {
+            for (var i = 0; i < 500 && !await condition(); i++) await Task.Delay(20);
+            Assert.True(await condition(), what);
+        }
+
         protected Task<TPage> Shown<TPage>() where TPage : Page => Until(() => Screen.Shown as TPage);
 
         protected async Task<TViewModel> ShownVM<TPage, TViewModel>() where TPage : Page =>
