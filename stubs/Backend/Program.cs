@@ -1,7 +1,7 @@
 // Stand-in for the company web service, rebuilt from what the app's stores call, over its own seed
 // data (seed.json). It keeps in memory what is posted while it runs.
 //   GET  webservice.php?tabella=T      rows of T as {"Data":[...]} (a bare array for the metadata
-//                                      tables); dataora_modifica keeps the rows changed since then,
+//                                      tables, null when empty); dataora_modifica keeps the rows changed since then,
 //                                      codice_articolo the article with that code, zip=1 sends GZip;
 //                                      clienti and ordini are those of the token's user.
 //   POST webservicei.php?tabella=clienti|ordinicarrelli   inserts, updates or (Eliminato=1) deletes
@@ -60,9 +60,10 @@ namespace Jalmevia.Backend
                     if (!string.IsNullOrEmpty(q["codice_articolo"]))
                         rows = rows.Where(x => (string)x["codice_articolo"] == q["codice_articolo"]);
                     var array = new JsonArray(rows.Select(x => x.DeepClone()).ToArray());
-                    body = BareArray.Contains(table) ? array : new JsonObject { ["Data"] = array };
+                    // The metadata tables answer null when they have no rows.
+                    body = !BareArray.Contains(table) ? new JsonObject { ["Data"] = array } : array.Count > 0 ? array : null;
                 }
-                var json = body.ToJsonString();
+                var json = body?.ToJsonString() ?? "null";
                 if (q["zip"] != "1")
                     return Results.Text(json, "application/json");
                 var zipped = new MemoryStream();
