@@ -1,6 +1,7 @@
-// Stand-in for the device's screen and its user: it shows the page on top (enabling it and sending
-// Appearing and Disappearing as the platform renderers do, and printing its type and title), shows alerts and
-// action sheets until they are answered, and taps what the user names.
+// Stand-in for the device's screen and its user: it shows the page on top (enabling it and
+// sending Appearing and Disappearing as the platform renderers do, and printing its type and
+// title), shows alerts and action sheets until they are answered, and does what the user names:
+// a tap or a typed field.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -75,20 +76,43 @@ namespace Jalmevia.Host
             }
         }
 
+        static bool Same(string shown, string text) => string.Equals(shown?.Trim(), text.Trim(), StringComparison.OrdinalIgnoreCase);
+
         /// <summary>
-        /// Taps the button, toolbar item or menu entry of the page on top whose text is the one
-        /// given (any case), or opens the side menu by its title. Returns false if there is none.
+        /// Does what the user names on the page on top (any case): "field=value" types the value
+        /// into the entry with that placeholder and presses Enter, or picks it in the picker with
+        /// that title; a text taps the button, toolbar item, menu entry or list row that shows it;
+        /// a tab's title opens the tab and the side menu's title opens the menu. Returns false if there is nothing to do it on.
         /// </summary>
         public static bool Tap(string text)
         {
-            bool Is(string shown) => string.Equals(shown?.Trim(), text.Trim(), StringComparison.OrdinalIgnoreCase);
-
-            if (Application.Current?.MainPage is MasterDetailPage home && Is(home.Master.Title))
+            var field = text.Split('=', 2);
+            if (field.Length == 2)
             {
-                home.IsPresented = true;
-                return true;
+                var entry = Visible(Shown).OfType<Entry>().FirstOrDefault(x => Same(x.Placeholder, field[0]));
+                var picker = Visible(Shown).OfType<Picker>().FirstOrDefault(x => Same(x.Title, field[0]));
+                if (entry != null)
+                {
+                    entry.Text = field[1];
+                    ((IEntryController)entry).SendCompleted();
+                }
+                else if (picker != null)
+                {
+                    picker.SelectedIndex = picker.Items.IndexOf(picker.Items.FirstOrDefault(x => Same(x, field[1])));
+                }
+                return entry != null || picker != null;
             }
-            var item = Shown?.ToolbarItems.FirstOrDefault(x => Is(x.Text));
+
+            if (Application.Current?.MainPage is MasterDetailPage home)
+            {
+                var tabs = (MultiPage<Page>)home.Detail;
+                var tab = tabs.Children.FirstOrDefault(x => Same(x.Title, text));
+                if (tab != null) tabs.CurrentPage = tab;
+                var menu = Same(home.Master.Title, text);
+                if (menu) home.IsPresented = true;
+                if (tab != null || menu) return true;
+            }
+            var item = Shown?.ToolbarItems.FirstOrDefault(x => Same(x.Text, text));
             if (item != null)
             {
                 ((IMenuItemController)item).Activate();
@@ -97,16 +121,30 @@ namespace Jalmevia.Host
             foreach (var element in Visible(Shown))
             {
                 // A menu entry is a label with a transparent button over it.
-                var button = element is Button b && Is(b.Text) ? b
-                    : element is Label label && Is(label.Text) ? Visible(label.Parent as Element).OfType<Button>().FirstOrDefault()
+                var button = element is Button b && Same(b.Text, text) ? b
+                    : element is Label label && Same(label.Text, text) ? Visible(label.Parent as Element).OfType<Button>().FirstOrDefault()
                     : null;
                 if (button != null && button.IsEnabled)
                 {
                     ((IButtonController)button).SendClicked();
                     return true;
                 }
+                // A list makes its rows as they come into view: here all of them.
+                var row = element is ListView list ? Rows(list).FirstOrDefault(cell =>
+                    Visible(cell).Any(x => x is TextCell t && Same(t.Text, text) || x is Label l && Same(l.Text, text))) : null;
+                if (row != null)
+                {
+                    ((ListView)element).SelectedItem = row.BindingContext;
+                    return true;
+                }
             }
             return false;
+        }
+
+        static IEnumerable<Cell> Rows(ListView list)
+        {
+            var cells = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+            return list.IsGroupingEnabled ? Enumerable.Range(0, cells.Count).SelectMany(i => cells.GetGroup(i)) : cells;
         }
 
         static IEnumerable<Element> Visible(Element element)
