@@ -97,14 +97,6 @@ namespace Jalmevia.Tests
             new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Descendants))
                 .Concat(element is MasterDetailPage home ? Descendants(home.Master).Concat(Descendants(home.Detail)) : Enumerable.Empty<Element>());
 
-        /// <summary>Types text into the entry of the page shown that has this placeholder, then Enter.</summary>
-        protected Task Type(string placeholder, string text) => Ui(() =>
-        {
-            var entry = Descendants(Screen.Shown).OfType<Entry>().First(x => x.Placeholder == placeholder);
-            entry.Text = text;
-            ((IEntryController)entry).SendCompleted();
-        });
-
         protected Task Run(System.Windows.Input.ICommand command, object parameter = null) => Ui(() => command.Execute(parameter));
 
         /// <summary>Logs in from the toolbar of the page shown.</summary>

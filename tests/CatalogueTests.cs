@@ -39,22 +39,22 @@ namespace Jalmevia.Tests
         public async Task SearchByNameAndByCode()
         {
             await StartInItalian();
-            await Type("Cerca per nome prodotto", "  attuatore ");
+            await Tap("Cerca per nome prodotto=  attuatore ");
             var results = await ShownVM<ProductsSearchResutlV, ProductSearchResultVM>();
             await Until(() => results.Prodotti, "products");
             Assert.Equal(new[] { 1, 2 }, results.Prodotti.Select(x => x.idprodotto));
 
             await Ui(() => results.NuovaRicercaCommand.Execute(null));
             await Until(() => Screen.Shown is SearchV ? "" : null, "new search");
-            await Type("Cerca per codice prodotto", "AP40-DA");
+            await Tap("Cerca per codice prodotto=AP40-DA");
             Assert.StartsWith("AP40-DA: Prezzo: 180", await Answer("OK"));
-            await Type("Cerca per codice prodotto", "KM-F07");
+            await Tap("Cerca per codice prodotto=KM-F07");
             Assert.StartsWith("KM-F07: Prezzo: 52", await Answer("OK"));
-            await Type("Cerca per codice prodotto", "XX-00");
+            await Tap("Cerca per codice prodotto=XX-00");
             Assert.Contains("Articolo non trovato", await Answer("OK"));
 
             CrossConnectivity.Current.IsConnected = false;
-            await Type("Cerca per codice prodotto", "AP40-DA");
+            await Tap("Cerca per codice prodotto=AP40-DA");
             Assert.Contains("Connessione internet assente", await Answer("OK"));
         }
 
@@ -62,7 +62,7 @@ namespace Jalmevia.Tests
         public async Task ProductPageFindsTheArticleFromItsAttributesAndTheAccessoryFromItsCode()
         {
             await StartInItalian();
-            await Type("Cerca per nome prodotto", "AP");
+            await Tap("Cerca per nome prodotto=AP");
             var results = await ShownVM<ProductsSearchResutlV, ProductSearchResultVM>();
             await Until(() => results.Prodotti, "products");
             await Ui(() => results.SelectedProduct = results.Prodotti.Single(x => x.idprodotto == 1));

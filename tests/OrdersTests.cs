@@ -1,12 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http;
 using System.Threading.Tasks;
 using Jalmevia.Models;
 using Jalmevia.Models.Enums;
-using Jalmevia.Services;
 using Jalmevia.ViewModels;
+using Newtonsoft.Json;
 using Jalmevia.Views;
-using Xamarin.Forms;
 using Xunit;
 
 namespace Jalmevia.Tests
@@ -20,12 +21,15 @@ namespace Jalmevia.Tests
             await Ui(() => App.CurrentApp.GoToTab(EPages.Archivio, null, false, false, false));
             await Tap("ORDINI");
             var orders = await ShownVM<OrdersV, OrdersVM>();
-            await Until(() => orders.Ordini, "orders");
+            await Until(() => !orders.IsRunning, "orders");
             return orders;
         }
 
-        static async Task<Ordine> OnBackend(string codice) =>
-            (await DependencyService.Get<IJalmeviaDataStore>().Ordini.GetItemsAsync(true)).Single(x => x.CodiceOrdine == codice);
+        async Task<Ordine> OnBackend(string codice)
+        {
+            var json = await new HttpClient().GetStringAsync($"{Url}webservice.php?tabella=ordini&token=tok-mario");
+            return JsonConvert.DeserializeAnonymousType(json, new { Data = new List<Ordine>() }).Data.Single(x => x.CodiceOrdine == codice);
+        }
 
         [Fact]
         public async Task OrdersAreListedCreatedReopenedWithTodaysPricesAndCancelledToTheTrash()
@@ -71,10 +75,10 @@ namespace Jalmevia.Tests
             await Ui(() => order.CarrelloSelected = order.Carrelli[0]);
             await Ui(async () => (await Shown<DateSelectorV>()).DataConsegna = date);
             await Tap("Ok");
-            await Until(() => order.Carrelli[0].DataConsegna == date, "date changed");
+            await Until(async () => (await OnBackend("A0001")).carrelli[0].DataConsegna == date, "date changed");
 
             await Tap("Invia");
-            await Until(() => order.CurOrdine.Stato == EStatoOrdine.Inviato, "sent");
+            await Until(() => order.CurOrdine.Stato == EStatoOrdine.Inviato && !order.IsRunning, "sent");
             var sent = await OnBackend("A0001");
             Assert.Equal((EStatoOrdine.Inviato, date), (sent.Stato, sent.carrelli[0].DataConsegna));
         }
@@ -83,16 +87,16 @@ namespace Jalmevia.Tests
         public async Task AFoundArticleIsAddedToTheOpenOrderWithItsPriceAndDeliveryDate()
         {
             await StartInItalian();
-            await Type("Cerca per codice prodotto", "AP40-DA");
+            await Tap("Cerca per codice prodotto=AP40-DA");
             await Answer("Aggiungi all'ordine");
             Assert.Contains("Effettua il login", await Answer("OK"));
 
             await Login();
-            await Type("Cerca per codice prodotto", "AP40-DA");
+            await Tap("Cerca per codice prodotto=AP40-DA");
             await Answer("Aggiungi all'ordine");
             await Shown<DateSelectorV>();
             await Tap("Cancel");
-            await Type("Cerca per codice prodotto", "AP40-DA");
+            await Tap("Cerca per codice prodotto=AP40-DA");
             await Answer("Aggiungi all'ordine");
             await Shown<DateSelectorV>();
             await Tap("Ok");
