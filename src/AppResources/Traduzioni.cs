@@ -76,10 +76,8 @@ namespace Jalmevia.AppResources
         public string StrAnnulla => T("Annulla", "Cancel");
         public string StrSi => T("Sì", "Yes");
         public string StrNo => T("No", "No");
-        public string StrErrore => T("Errore", "Error");
         public string LocalStrTrovaArticolo => T("Trova l'articolo", "Find the article");
         public string StrArticoloNonTrovato => T("Articolo non trovato", "Article not found");
-        public string StrCodice => T("Codice", "Code");
         public string StrPrezzo => T("Prezzo", "Price");
         public string StrAggiungiAllOrdine => T("Aggiungi all'ordine", "Add to order");
         public string StrLoginRichiesto => T("Effettua il login per creare ordini", "Log in to create orders");

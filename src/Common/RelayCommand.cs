@@ -3,23 +3,23 @@ using System.Windows.Input;
 
 namespace Jalmevia.Common
 {
+    /// <summary>
+    /// Comando sempre eseguibile che chiama l'azione con il parametro.
+    /// </summary>
     public class RelayCommand : ICommand
     {
         readonly Action<object> execute;
-        readonly Func<object, bool> canExecute;
 
-        public event EventHandler CanExecuteChanged;
+        // Sempre eseguibile: non c'è un cambiamento da annunciare.
+        public event EventHandler CanExecuteChanged { add { } remove { } }
 
-        public RelayCommand(Action<object> execute, Func<object, bool> canExecute = null)
+        public RelayCommand(Action<object> execute)
         {
             this.execute = execute;
-            this.canExecute = canExecute;
         }
 
-        public bool CanExecute(object parameter) => canExecute == null || canExecute(parameter);
+        public bool CanExecute(object parameter) => true;
 
         public void Execute(object parameter) => execute(parameter);
-
-        public void RaiseCanExecuteChanged() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
     }
 }
