@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Jalmevia.AppResources;
@@ -125,15 +126,11 @@ namespace Jalmevia.Common
                 return;
             }
 
-            Ordine ordine = null;
-            foreach (var item in await DataStore.Ordini.GetItemsAsync())
-            {
-                // L'ordine aperto è l'ultimo creato tra quelli aperti.
-                if (item.Stato == EStatoOrdine.Aperto && (ordine == null || item.DataInizio > ordine.DataInizio))
-                {
-                    ordine = item;
-                }
-            }
+            // L'ordine aperto è l'ultimo creato tra quelli aperti.
+            var ordine = (await DataStore.Ordini.GetItemsAsync())
+                .Where(x => x.Stato == EStatoOrdine.Aperto)
+                .OrderByDescending(x => x.DataInizio)
+                .FirstOrDefault();
             if (ordine == null)
             {
                 await Avviso(StrNessunOrdineAperto);
