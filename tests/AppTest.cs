@@ -52,6 +52,15 @@ namespace Jalmevia.Tests
             await Shown<Views.SearchV>();
         }
 
+        /// <summary>Starts in Italian, logs in and taps the button of the Archive tab.</summary>
+        protected async Task OpenArchive(string button)
+        {
+            await StartInItalian();
+            await Login();
+            await Ui(() => App.CurrentApp.GoToTab(Models.Enums.EPages.Archivio, null, false, false, false));
+            await Tap(button);
+        }
+
         protected Task Ui(Action action) => Platform.MainThread.Run(() => { action(); return Task.CompletedTask; });
 
         protected Task<T> Ui<T>(Func<T> get) => Platform.MainThread.Run(() => Task.FromResult(get()));

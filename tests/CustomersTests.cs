@@ -12,10 +12,7 @@ namespace Jalmevia.Tests
     {
         async Task<AnagraficaClientiVM> OpenCustomers()
         {
-            await StartInItalian();
-            await Login();
-            await Ui(() => App.CurrentApp.GoToTab(Models.Enums.EPages.Archivio, null, false, false, false));
-            await Tap("CLIENTI");
+            await OpenArchive("CLIENTI");
             var customers = await ShownVM<AnagraficaClientiV, AnagraficaClientiVM>();
             await Until(() => customers.Clienti, "customers");
             return customers;

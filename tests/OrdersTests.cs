@@ -16,10 +16,7 @@ namespace Jalmevia.Tests
     {
         async Task<OrdersVM> OpenOrders()
         {
-            await StartInItalian();
-            await Login();
-            await Ui(() => App.CurrentApp.GoToTab(EPages.Archivio, null, false, false, false));
-            await Tap("ORDINI");
+            await OpenArchive("ORDINI");
             var orders = await ShownVM<OrdersV, OrdersVM>();
             await Until(() => !orders.IsRunning, "orders");
             return orders;
