@@ -64,14 +64,16 @@ namespace Jalmevia.ViewModels
             soloCestinati = mostraSoloCestinati;
             RefreshCommand = new RelayCommand(async _ => await Esegui(() => Carica(true)));
             AddNewCommand = new RelayCommand(async _ => await Esegui(Nuovo));
-            RiapriCommand = new RelayCommand(async ordine => await Esegui(() => Riapri((Ordine)ordine)));
+            // Come dice AbilitaSeStatoNonAnnullatoConverter: un ordine annullato non si riapre né si cancella.
+            Func<object, bool> nonAnnullato = ordine => (ordine as Ordine)?.Stato != EStatoOrdine.Annullato;
+            RiapriCommand = new RelayCommand(async ordine => await Esegui(() => Riapri((Ordine)ordine)), nonAnnullato);
             CancellaCommand = new RelayCommand(async ordine => await Esegui(async () =>
             {
                 var cancellato = (Ordine)ordine;
                 cancellato.Stato = EStatoOrdine.Annullato;
                 await DataStore.Ordini.UpdateItemAsync(cancellato);
                 await Carica(false);
-            }));
+            }), nonAnnullato);
             CestinoOrdiniCommand = new RelayCommand(async _ => await Navigation.PushAsync(new OrdersV(true)));
             Esegui(() => Carica(false));
         }
