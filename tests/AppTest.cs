@@ -106,8 +106,6 @@ namespace Jalmevia.Tests
             new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Descendants))
                 .Concat(element is MasterDetailPage home ? Descendants(home.Master).Concat(Descendants(home.Detail)) : Enumerable.Empty<Element>());
 
-        protected Task Run(System.Windows.Input.ICommand command, object parameter = null) => Ui(() => command.Execute(parameter));
-
         /// <summary>Logs in from the toolbar of the page shown.</summary>
         protected async Task Login(string email = "mario.rossi@example.com", string password = "password1")
         {

@@ -65,9 +65,9 @@ namespace Jalmevia.Tests
         public async Task ADeletedCustomerIsGoneHereAndOnTheBackend()
         {
             var customers = await OpenCustomers();
-            await Ui(() => customers.EliminaCommand.Execute(customers.Clienti[0][0]));
+            await Tap("Acme Srl>Elimina");
             await Answer("No");
-            await Ui(() => customers.EliminaCommand.Execute(customers.Clienti[0][0]));
+            await Tap("Acme Srl>Elimina");
             await Answer("Sì");
             await Until(() => !Names(customers).Contains("Acme Srl"), "deleted");
 

@@ -8,6 +8,7 @@ using Jalmevia.Models.Enums;
 using Jalmevia.ViewModels;
 using Newtonsoft.Json;
 using Jalmevia.Views;
+using Xamarin.Forms;
 using Xunit;
 
 namespace Jalmevia.Tests
@@ -28,6 +29,13 @@ namespace Jalmevia.Tests
             return JsonConvert.DeserializeAnonymousType(json, new { Data = new List<Ordine>() }).Data.Single(x => x.CodiceOrdine == codice);
         }
 
+        /// <summary>Whether each context action of each row of the orders page shown is enabled.</summary>
+        async Task<List<bool>> ContextActionsEnabled()
+        {
+            var list = (await Shown<OrdersV>()).FindByName<ListView>("ListaOrdini");
+            return await Ui(() => ((ITemplatedItemsView<Cell>)list).TemplatedItems.SelectMany(x => x.ContextActions).Select(x => x.IsEnabled).ToList());
+        }
+
         [Fact]
         public async Task OrdersAreListedCreatedReopenedWithTodaysPricesAndCancelledToTheTrash()
         {
@@ -43,18 +51,20 @@ namespace Jalmevia.Tests
             var nuovo = orders.Ordini.Single(x => x.ClienteRagSoc == "Bianchi Valvole");
             Assert.Equal(EStatoOrdine.Aperto, (await OnBackend(nuovo.CodiceOrdine)).Stato);
 
-            await Run(orders.RiapriCommand, orders.Ordini.Single(x => x.CodiceOrdine == "A0002"));
+            Assert.Equal(Enumerable.Repeat(true, 6), await ContextActionsEnabled());
+            await Tap("Beta Impianti Spa>Riapri");
             Assert.Contains("Alcuni prezzi sono cambiati", await Answer("OK"));
             var reopened = await OnBackend("A0002");
             Assert.Equal((EStatoOrdine.Aperto, 48.0), (reopened.Stato, reopened.carrelli[0].PrezzoUnitario));
 
-            await Run(orders.CancellaCommand, orders.Ordini.Single(x => x.CodiceOrdine == "A0002"));
+            await Tap("Beta Impianti Spa>Cancella");
             await Until(() => orders.Ordini.All(x => x.CodiceOrdine != "A0002"), "cancelled");
             await Tap("CESTINO ORDINI");
             var trash = await ShownVM<OrdersV, OrdersVM>();
             await Until(() => trash.Ordini?.Count == 2, "trash");
             Assert.True(trash.SoloCestinati);
             Assert.All(trash.Ordini, x => Assert.Equal(EStatoOrdine.Annullato, x.Stato));
+            Assert.Equal(Enumerable.Repeat(false, 4), await ContextActionsEnabled());
         }
 
         [Fact]

@@ -82,7 +82,8 @@ namespace Jalmevia.Host
         /// Does what the user names on the page on top (any case): "field=value" types the value
         /// into the entry with that placeholder and presses Enter, or picks it in the picker with
         /// that title; a text taps the button, toolbar item, menu entry or list row that shows it;
-        /// a tab's title opens the tab and the side menu's title opens the menu. Returns false if there is nothing to do it on.
+        /// a tab's title opens the tab and the side menu's title opens the menu; "row>action" long-presses
+        /// the list row that shows row and taps its context action, if enabled. Returns false if there is nothing to do it on.
         /// </summary>
         public static bool Tap(string text)
         {
@@ -118,6 +119,7 @@ namespace Jalmevia.Host
                 ((IMenuItemController)item).Activate();
                 return true;
             }
+            var rowAction = text.Split('>', 2);
             foreach (var element in Visible(Shown))
             {
                 // A menu entry is a label with a transparent button over it.
@@ -131,7 +133,13 @@ namespace Jalmevia.Host
                 }
                 // A list makes its rows as they come into view: here all of them.
                 var row = element is ListView list ? Rows(list).FirstOrDefault(cell =>
-                    Visible(cell).Any(x => x is TextCell t && Same(t.Text, text) || x is Label l && Same(l.Text, text))) : null;
+                    Visible(cell).Any(x => x is TextCell t && Same(t.Text, rowAction[0]) || x is Label l && Same(l.Text, rowAction[0]))) : null;
+                if (row != null && rowAction.Length == 2)
+                {
+                    var action = row.ContextActions.FirstOrDefault(x => Same(x.Text, rowAction[1]) && x.IsEnabled);
+                    ((IMenuItemController)action)?.Activate();
+                    return action != null;
+                }
                 if (row != null)
                 {
                     ((ListView)element).SelectedItem = row.BindingContext;
