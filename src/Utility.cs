@@ -23,7 +23,7 @@ namespace Jalmevia
 
             var uri = Android.Net.Uri.Parse(url);
 
-            var intent = new Intent(Intent.ActionView);
+            var intent = new Intent(Intent.ActionView, uri);
 
             if (!string.IsNullOrWhiteSpace(suggestedMimeType))
             {

@@ -25,7 +25,7 @@ namespace Jalmevia.Services
 
             var postRes = await PostForInsertOrUpdate<ResponseOrdini>($"{App.BackendUrl}webservicei.php?tabella=ordinicarrelli", item.ToDictionary());
 
-            if (postRes.IDOrdine == 0)
+            if ((postRes.IDOrdine ?? 0) == 0)
             {
                 throw new Exception("IDOrdine not found");
             }

@@ -37,7 +37,11 @@ namespace Android.Content
     {
         public const string ActionView = "android.intent.action.VIEW";
 
-        public Intent(string action) => Action = action;
+        public Intent(string action, Android.Net.Uri data)
+        {
+            Action = action;
+            Data = data;
+        }
 
         public string Action { get; }
         public Android.Net.Uri Data { get; private set; }
