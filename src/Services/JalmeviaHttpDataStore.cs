@@ -39,9 +39,9 @@ namespace Jalmevia.Services
             };
             // Unknown JSON fields are ignored. A body of "null" yields a null wrapper, and the
             // null-conditional then returns null instead of throwing.
-            var grupposc = await Task.Run(() => JsonConvert
+            var wrapper = await Task.Run(() => JsonConvert
                 .DeserializeAnonymousType(json, new { Data = new List<T>() }, jsonSerializerSettings));
-            return grupposc?.Data;
+            return wrapper?.Data;
         }
 
         /// <summary>

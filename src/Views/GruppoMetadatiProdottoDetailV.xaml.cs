@@ -6,8 +6,8 @@ namespace Jalmevia.Views {
             // "base/local_doc.pdf" opens "doc.pdf". Cancelling keeps the web view from loading the
             // link itself.
             if (e.Url.Contains("local_")) {
-                int f = e.Url.IndexOf("local_");
-                Utility.OpenUrl(e.Url.Remove(0, f + "local_".Length));
+                int inizio = e.Url.IndexOf("local_");
+                Utility.OpenUrl(e.Url.Remove(0, inizio + "local_".Length));
                 e.Cancel = true;
             }
         }

@@ -9,7 +9,7 @@ namespace Jalmevia.Views
 	{
         SideMenuV SideMenu;
      
-        MainPage MasterHP;
+        MainPage DetailPage;
 
         public MainMasterHomePage()
 		{
@@ -17,8 +17,8 @@ namespace Jalmevia.Views
             this.SideMenu = new SideMenuV() { Title = "Menù", Icon = "Menu.png" };
             this.Master = SideMenu;
       
-            MasterHP = new MainPage();
-            this.Detail = MasterHP;
+            DetailPage = new MainPage();
+            this.Detail = DetailPage;
             // Popover shows the menu over the content area instead of beside it.
             this.MasterBehavior = MasterBehavior.Popover;
         }

@@ -24,10 +24,10 @@ namespace Jalmevia.Views
             AccessoriAttuatoriListView.BeginRefresh();
             try
             {
-                var enumerable = Enumerable.Empty<string>();
+                var codiciTrovati = Enumerable.Empty<string>();
                 if (e.NewTextValue.Length >= 3)
                 {
-                    enumerable = from i in viewModel.ElencoAccessoriAttuatori
+                    codiciTrovati = from i in viewModel.ElencoAccessoriAttuatori
                                  where i.Value.ToLower().Contains(e.NewTextValue.ToLower())
                                  select i.Key;
                 }
@@ -37,7 +37,7 @@ namespace Jalmevia.Views
                 }
                 else
                 {
-                    if (enumerable.Max().Length == 0)
+                    if (codiciTrovati.Max().Length == 0)
                         AccessoriAttuatoriListView.IsVisible = false;
                     else
                     {
