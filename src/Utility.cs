@@ -8,7 +8,6 @@ using Xamarin.Forms;
 using CurrentActivity = Plugin.CurrentActivity.CrossCurrentActivity;
 using Path = System.IO.Path;
 using Plugin.Permissions;
-using System.Threading.Tasks;
 using Plugin.Permissions.Abstractions;
 using PermissionStatus = Plugin.Permissions.Abstractions.PermissionStatus;
 

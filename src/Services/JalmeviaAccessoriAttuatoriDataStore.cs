@@ -33,9 +33,8 @@ namespace Jalmevia.Services
             AssertOnline();
             var url = App.BackendUrl + "webservice.php?tabella=" + WsTableName + "&codice_articolo=" + codice;
 
-            var response = await Client.GetStringAsync(url);
+            var json = await Client.GetStringAsync(url);
 
-            var json = response;
             // Only the first element of the response's Data array is returned, or null when the
             // array is empty.
             var result = await Task.Run(() => JsonConvert

@@ -18,14 +18,14 @@ namespace Jalmevia.Views {
             viewModel.CurPage = this;
             viewModel.Navigation = base.Navigation;
             InitializeComponent();
-            viewModel.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(ViewModel_PropertyChanged);
+            viewModel.PropertyChanged += ViewModel_PropertyChanged;
         }
         public GruppoMetadatiProdottoDetailV(Jalmevia.Models.Prodotto curProdotto) {
             base.BindingContext = viewModel = new Jalmevia.ViewModels.GruppoMetadatiProdottoDetailVM(curProdotto);
             viewModel.CurPage = this;
             viewModel.Navigation = base.Navigation;
             InitializeComponent();
-            viewModel.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(ViewModel_PropertyChanged);
+            viewModel.PropertyChanged += ViewModel_PropertyChanged;
         }
         private void ViewModel_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e) {
             // The pull-to-refresh spinner is cleared only when the view model reports that
