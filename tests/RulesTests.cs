@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Jalmevia.Tests
 {
-    /// <summary>The rules the jobs rest on: the stores, the prices of a cart line, the helpers.</summary>
+    /// <summary>The rules the pages rest on: the stores, the prices of a cart line, the helpers.</summary>
     public class RulesTests : AppTest
     {
         static IJalmeviaDataStore DataStore => DependencyService.Get<IJalmeviaDataStore>();

@@ -16,10 +16,10 @@ namespace Jalmevia.Services
 
         public override async Task<IEnumerable<Cliente>> GetItemsAsync(bool forceRefresh = false)
         {
-            var tmp = await base.GetItemsAsync(forceRefresh);
+            var items = await base.GetItemsAsync(forceRefresh);
             // Invariant, case-insensitive ordering, so "acme" and "ACME" sort together whatever
             // the device locale.
-            return tmp.OrderBy(x => x.RagioneSociale, StringComparer.InvariantCultureIgnoreCase).ToList();
+            return items.OrderBy(x => x.RagioneSociale, StringComparer.InvariantCultureIgnoreCase).ToList();
         }
 
         public override async Task<Cliente> AddItemAsync(Cliente item)
